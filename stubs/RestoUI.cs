@@ -1,0 +1,64 @@
+// Stand-in for the back-office UI helpers: message boxes, the exception form and the long-task dialog.
+using System;
+using System.ComponentModel;
+using System.Windows.Forms;
+
+namespace Resto.UI.Common
+{
+  public static class GuiUtil
+  {
+    public static void ShowInfoMessage(IWin32Window owner, string text)
+    {
+      MessageBox.Show(owner, text, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Information);
+    }
+
+    public static void ShowErrorMessage(IWin32Window owner, string text)
+    {
+      MessageBox.Show(owner, text, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
+    }
+  }
+}
+
+namespace Resto.UI.Common.Controls
+{
+  // Shows MessageText, runs the DoWork handlers on a BackgroundWorker and closes when they end.
+  public class LongTaskDialog : Form
+  {
+    private readonly Label label = new Label { Dock = DockStyle.Fill, TextAlign = System.Drawing.ContentAlignment.MiddleCenter };
+    private readonly BackgroundWorker worker = new BackgroundWorker();
+    private DoWorkEventArgs running;
+
+    public event DoWorkEventHandler DoWork;
+
+    public string MessageText
+    {
+      get { return label.Text; }
+      set { label.Text = value; }
+    }
+
+    public LongTaskDialog()
+    {
+      var cancel = new Button { Text = "Cancel", Dock = DockStyle.Bottom, DialogResult = DialogResult.Cancel };
+      cancel.Click += (sender, e) => { if (running != null) running.Cancel = true; };
+      Controls.Add(label);
+      Controls.Add(cancel);
+      FormBorderStyle = FormBorderStyle.FixedDialog;
+      StartPosition = FormStartPosition.CenterParent;
+      worker.DoWork += (sender, e) => { running = e; DoWork?.Invoke(this, e); };
+      worker.RunWorkerCompleted += (sender, e) => Close();
+      Shown += (sender, e) => worker.RunWorkerAsync();
+    }
+  }
+}
+
+namespace Resto.Windows.Forms.Helper
+{
+  public static class GuiExceptionHandler
+  {
+    public static void ShowExceptionForm(Exception exception, IWin32Window owner)
+    {
+      using (var form = new ThreadExceptionDialog(exception))
+        form.ShowDialog(owner);
+    }
+  }
+}
