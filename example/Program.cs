@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using iikoNet.Service.Contracts.Front;
 using iikoNet.Service.Contracts.Front.Data.Guests;
-using log4net.Config;
 using Resto.Data;
 using Resto.Framework.Data;
 using Resto.Framework.Src.WcfCommon;
@@ -16,28 +15,25 @@ namespace Resto.Export.Example
     [STAThread]
     public static void Main()
     {
-      BasicConfigurator.Configure();
+      log4net.Config.BasicConfigurator.Configure();
       Setup();
-      using (var form = new ExportToIikoNet())
-        form.ShowDialog();
+      new ExportToIikoNet().ShowDialog();
     }
 
     public static InMemoryIikoNetService Setup()
     {
-      var entities = EntityManager.INSTANCE.Entities;
-      entities.Clear();
-      entities.Add(new IikoNetSettings
-      {
-        IikoNetServiceAddress = "http://localhost:8301/loyalty",
-        ForCurrentDepartment = new DepartmentIikoNetSettings { IikoNetId = "department-1", Password = "secret" }
-      });
-      ServerSession.CurrentSession.CurrentUser = new User { NameLocal = "Administrator" };
       var flat = new DiscountType { IsDiscount = true, Activated = true };
-      entities.Add(new DiscountCard { Track = "1001", NameLocal = "Anna", Percent = 10, Type = flat });
-      entities.Add(new DiscountCard { Track = "1002", NameLocal = "Boris", Percent = 15, Type = flat });
-      entities.Add(new DiscountCard { Track = "1003", NameLocal = "Happy hour", Percent = 20, Type = new DiscountType { IsDiscount = true, Activated = true, ApplyOnlyInPeriod = true } });
+      EntityManager.INSTANCE.Entities.Clear();
+      EntityManager.INSTANCE.Entities.AddRange(new object[]
+      {
+        new IikoNetSettings { IikoNetServiceAddress = "http://localhost:8301/", ForCurrentDepartment = new DepartmentIikoNetSettings { IikoNetId = "org1", Password = "secret" } },
+        new DiscountCard { Track = "1001", NameLocal = "Anna", Percent = 10, Type = flat },
+        new DiscountCard { Track = "1002", NameLocal = "Boris", Percent = 15, Type = flat },
+        new DiscountCard { Track = "1003", NameLocal = "Zero", Percent = 0, Type = flat }
+      });
+      ServerSession.CurrentSession.CurrentUser = new User { NameLocal = "Admin" };
       var service = new InMemoryIikoNetService();
-      service.Organizations["department-1"] = new Dictionary<string, IikoNetImportGuestInfo>();
+      service.Organizations["org1"] = new Dictionary<string, IikoNetImportGuestInfo>();
       ServiceCaller.Hosts.Clear();
       ServiceCaller.Hosts["localhost"] = service;
       return service;

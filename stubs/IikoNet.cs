@@ -18,8 +18,7 @@ namespace iikoNet.Service.Contracts.Front
 
     public IikoNetImportGuestResult ImportGuestsByCardWithMarketingInfo(string organizationId, List<IikoNetImportGuestInfo> guests, string user)
     {
-      Dictionary<string, IikoNetImportGuestInfo> known;
-      if (!Organizations.TryGetValue(organizationId, out known))
+      if (!Organizations.TryGetValue(organizationId, out var known))
         throw new FaultException<IikoNetServiceFault>(new IikoNetServiceFault(), "Unknown organization " + organizationId);
       var result = new IikoNetImportGuestResult();
       foreach (var guest in guests)
@@ -43,16 +42,13 @@ namespace iikoNet.Service.Contracts.Front.Data.Guests
 {
   public class IikoNetImportGuestInfo
   {
-    public string MagnetCardTrack { get; set; }
-    public decimal? MinDiscountRatio { get; set; }
-    public string NickName { get; set; }
+    public string MagnetCardTrack, NickName;
+    public decimal? MinDiscountRatio;
   }
 
   public class IikoNetImportGuestResult
   {
-    public int Imported { get; set; }
-    public int Exists { get; set; }
-    public int Errors { get; set; }
+    public int Imported, Exists, Errors;
   }
 }
 

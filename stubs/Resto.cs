@@ -11,37 +11,31 @@ namespace Resto.Data
 {
   public class IikoNetSettings
   {
-    public string IikoNetServiceAddress { get; set; }
-    public DepartmentIikoNetSettings ForCurrentDepartment { get; set; }
+    public string IikoNetServiceAddress;
+    public DepartmentIikoNetSettings ForCurrentDepartment;
   }
 
   public class DepartmentIikoNetSettings
   {
-    public string IikoNetId { get; set; }
-    public string Password { get; set; }
+    public string IikoNetId, Password;
   }
 
   public class DiscountCard
   {
-    public string Track { get; set; }
-    public string NameLocal { get; set; }
-    public decimal? Percent { get; set; }
-    public string PriceCategory { get; set; }
-    public DiscountType Type { get; set; }
+    public string Track, NameLocal, PriceCategory;
+    public decimal? Percent;
+    public DiscountType Type;
   }
 
   public class DiscountType
   {
-    public bool IsCategorisedDiscount { get; set; }
-    public bool IsDiscount { get; set; }
-    public bool Activated { get; set; }
-    public List<string> Sections { get; set; }
-    public bool ApplyOnlyInPeriod { get; set; }
+    public bool IsCategorisedDiscount, IsDiscount, Activated, ApplyOnlyInPeriod;
+    public List<string> Sections;
   }
 
   public class User
   {
-    public string NameLocal { get; set; }
+    public string NameLocal;
   }
 }
 
@@ -51,30 +45,19 @@ namespace Resto.Framework.Data
   public class EntityManager
   {
     public static readonly EntityManager INSTANCE = new EntityManager();
-
     public readonly List<object> Entities = new List<object>();
 
-    public T GetSingleton<T>() where T : class
-    {
-      return Entities.OfType<T>().SingleOrDefault();
-    }
+    public T GetSingleton<T>() => Entities.OfType<T>().SingleOrDefault();
 
-    public List<T> GetAllNotDeleted<T>(Func<T, bool> predicate)
-    {
-      return Entities.OfType<T>().Where(predicate).ToList();
-    }
+    public List<T> GetAllNotDeleted<T>(Func<T, bool> predicate) => Entities.OfType<T>().Where(predicate).ToList();
   }
 
   public class ServerSession
   {
     public static readonly ServerSession CurrentSession = new ServerSession();
+    public User CurrentUser;
 
-    public User CurrentUser { get; set; }
-
-    public User GetCurrentUser()
-    {
-      return CurrentUser;
-    }
+    public User GetCurrentUser() => CurrentUser;
   }
 }
 
@@ -83,37 +66,20 @@ namespace Resto.Common
   public class Config
   {
     public static readonly Config Instance = new Config();
-
-    public string IikoNetEndpointIdentity { get; set; }
-    public int? IikoNetOperationTimeoutSeconds { get; set; }
+    public string IikoNetEndpointIdentity;
+    public int? IikoNetOperationTimeoutSeconds;
   }
 
   public static class ServiceClientFactory
   {
     public static readonly UsersService UsersService = new UsersService();
+
+    public static void CallSync(this Action call) => call();
   }
 
   public class UsersService
   {
-    public ServiceCall DeleteDiscountCards(List<DiscountCard> cards)
-    {
-      return new ServiceCall(() => EntityManager.INSTANCE.Entities.RemoveAll(cards.Contains));
-    }
-  }
-
-  public class ServiceCall
-  {
-    private readonly Action action;
-
-    public ServiceCall(Action action)
-    {
-      this.action = action;
-    }
-
-    public void CallSync()
-    {
-      action();
-    }
+    public Action DeleteDiscountCards(List<DiscountCard> cards) => () => EntityManager.INSTANCE.Entities.RemoveAll(cards.Contains);
   }
 }
 
@@ -121,12 +87,9 @@ namespace Resto.Framework.Common
 {
   public class LogWrapper
   {
-    public LogWrapper(Type type)
-    {
-      Log = LogManager.GetLogger(type);
-    }
+    public readonly ILog Log;
 
-    public ILog Log { get; }
+    public LogWrapper(Type type) => Log = LogManager.GetLogger(type);
   }
 }
 
@@ -139,8 +102,7 @@ namespace Resto.Framework.Src.WcfCommon
 
     public static TResult Call<TService, TResult>(Func<TService, TResult> call, string host, string endpointIdentity, string login, string password, TimeSpan? timeoutAfter)
     {
-      object service;
-      if (!Hosts.TryGetValue(host, out service))
+      if (!Hosts.TryGetValue(host, out var service))
         throw new EndpointNotFoundException("No service at " + host);
       return call((TService)service);
     }

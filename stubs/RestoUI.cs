@@ -7,15 +7,9 @@ namespace Resto.UI.Common
 {
   public static class GuiUtil
   {
-    public static void ShowInfoMessage(IWin32Window owner, string text)
-    {
-      MessageBox.Show(owner, text, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Information);
-    }
+    public static void ShowInfoMessage(IWin32Window owner, string text) => MessageBox.Show(owner, text, "", MessageBoxButtons.OK, MessageBoxIcon.Information);
 
-    public static void ShowErrorMessage(IWin32Window owner, string text)
-    {
-      MessageBox.Show(owner, text, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
-    }
+    public static void ShowErrorMessage(IWin32Window owner, string text) => MessageBox.Show(owner, text, "", MessageBoxButtons.OK, MessageBoxIcon.Error);
   }
 }
 
@@ -24,7 +18,7 @@ namespace Resto.UI.Common.Controls
   // Shows MessageText, runs the DoWork handlers on a BackgroundWorker and closes when they end.
   public class LongTaskDialog : Form
   {
-    private readonly Label label = new Label { Dock = DockStyle.Fill, TextAlign = System.Drawing.ContentAlignment.MiddleCenter };
+    private readonly Label label = new Label { Dock = DockStyle.Fill };
     private readonly BackgroundWorker worker = new BackgroundWorker();
     private DoWorkEventArgs running;
 
@@ -32,19 +26,15 @@ namespace Resto.UI.Common.Controls
 
     public string MessageText
     {
-      get { return label.Text; }
-      set { label.Text = value; }
+      set => label.Text = value;
     }
 
     public LongTaskDialog()
     {
       var cancel = new Button { Text = "Cancel", Dock = DockStyle.Bottom, DialogResult = DialogResult.Cancel };
       cancel.Click += (sender, e) => { if (running != null) running.Cancel = true; };
-      Controls.Add(label);
-      Controls.Add(cancel);
-      FormBorderStyle = FormBorderStyle.FixedDialog;
-      StartPosition = FormStartPosition.CenterParent;
-      worker.DoWork += (sender, e) => { running = e; DoWork?.Invoke(this, e); };
+      Controls.AddRange(new Control[] { label, cancel });
+      worker.DoWork += (sender, e) => DoWork(this, running = e);
       worker.RunWorkerCompleted += (sender, e) => Close();
       Shown += (sender, e) => worker.RunWorkerAsync();
     }
