@@ -1,5 +1,4 @@
-// The host application's part: the server's entities, the current user and the loyalty service in
-// memory, then the export dialog shown as the application shows it.
+// The host application's part: the server's data and the loyalty service in memory, then the dialog.
 using System;
 using System.Collections.Generic;
 using iikoNet.Service.Contracts.Front;
@@ -26,12 +25,12 @@ namespace Resto.Export.Example
       EntityManager.INSTANCE.Entities.Clear();
       EntityManager.INSTANCE.Entities.AddRange(new object[]
       {
-        new IikoNetSettings { IikoNetServiceAddress = "http://localhost:8301/", ForCurrentDepartment = new DepartmentIikoNetSettings { IikoNetId = "org1", Password = "secret" } },
+        new IikoNetSettings { IikoNetServiceAddress = "http://localhost:8301/", ForCurrentDepartment = ("org1", "secret") },
+        new User { NameLocal = "Admin" },
         new DiscountCard { Track = "1001", NameLocal = "Anna", Percent = 10, Type = flat },
         new DiscountCard { Track = "1002", NameLocal = "Boris", Percent = 15, Type = flat },
         new DiscountCard { Track = "1003", NameLocal = "Zero", Percent = 0, Type = flat }
       });
-      ServerSession.CurrentSession.CurrentUser = new User { NameLocal = "Admin" };
       var service = new InMemoryIikoNetService();
       service.Organizations["org1"] = new Dictionary<string, IikoNetImportGuestInfo>();
       ServiceCaller.Hosts.Clear();

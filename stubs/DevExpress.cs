@@ -1,9 +1,11 @@
 // Stand-in for the DevExpress editors: plain WinForms controls under their names.
+using System.Windows.Forms;
+
 namespace DevExpress.XtraEditors
 {
-  public class XtraForm : System.Windows.Forms.Form { }
+  public class XtraForm : Form { }
 
-  public class SimpleButton : System.Windows.Forms.Button { }
+  public class SimpleButton : Button { }
 
-  public class LabelControl : System.Windows.Forms.Label { }
+  public class LabelControl : Label { }
 }

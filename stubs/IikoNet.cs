@@ -11,7 +11,6 @@ namespace iikoNet.Service.Contracts.Front
     IikoNetImportGuestResult ImportGuestsByCardWithMarketingInfo(string organizationId, List<IikoNetImportGuestInfo> guests, string user);
   }
 
-  // Knows its organizations and each one's guests by card track.
   public class InMemoryIikoNetService : IIikoNetService
   {
     public readonly Dictionary<string, Dictionary<string, IikoNetImportGuestInfo>> Organizations = new Dictionary<string, Dictionary<string, IikoNetImportGuestInfo>>();

@@ -12,12 +12,7 @@ namespace Resto.Data
   public class IikoNetSettings
   {
     public string IikoNetServiceAddress;
-    public DepartmentIikoNetSettings ForCurrentDepartment;
-  }
-
-  public class DepartmentIikoNetSettings
-  {
-    public string IikoNetId, Password;
+    public (string IikoNetId, string Password) ForCurrentDepartment;
   }
 
   public class DiscountCard
@@ -41,7 +36,6 @@ namespace Resto.Data
 
 namespace Resto.Framework.Data
 {
-  // The server's entities; the host puts them in.
   public class EntityManager
   {
     public static readonly EntityManager INSTANCE = new EntityManager();
@@ -55,9 +49,8 @@ namespace Resto.Framework.Data
   public class ServerSession
   {
     public static readonly ServerSession CurrentSession = new ServerSession();
-    public User CurrentUser;
 
-    public User GetCurrentUser() => CurrentUser;
+    public User GetCurrentUser() => EntityManager.INSTANCE.GetSingleton<User>();
   }
 }
 
@@ -95,7 +88,6 @@ namespace Resto.Framework.Common
 
 namespace Resto.Framework.Src.WcfCommon
 {
-  // Reaches the services that the host registered in memory under their host names.
   public static class ServiceCaller
   {
     public static readonly Dictionary<string, object> Hosts = new Dictionary<string, object>();

@@ -15,12 +15,11 @@ namespace Resto.UI.Common
 
 namespace Resto.UI.Common.Controls
 {
-  // Shows MessageText, runs the DoWork handlers on a BackgroundWorker and closes when they end.
   public class LongTaskDialog : Form
   {
-    private readonly Label label = new Label { Dock = DockStyle.Fill };
-    private readonly BackgroundWorker worker = new BackgroundWorker();
-    private DoWorkEventArgs running;
+    readonly Label label = new Label { Dock = DockStyle.Fill };
+    readonly BackgroundWorker worker = new BackgroundWorker();
+    DoWorkEventArgs running;
 
     public event DoWorkEventHandler DoWork;
 

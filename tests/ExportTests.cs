@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -7,12 +8,17 @@ using Resto.Data;
 using Resto.Export;
 using Resto.Export.Example;
 using Resto.Framework.Data;
+using Resto.Framework.Src.WcfCommon;
 using Xunit;
 
 public class ExportTests
 {
-  // Shows the dialog, presses Export and returns the text of the message that comes, which it closes.
-  private static string Export()
+  static readonly List<object> Entities = EntityManager.INSTANCE.Entities;
+
+  static int CardsLeft => Entities.OfType<DiscountCard>().Count();
+
+  // Shows the dialog, presses Export, closes the window that comes and returns its text.
+  static string Export()
   {
     string message = null;
     var deadline = DateTime.Now.AddSeconds(20);
@@ -22,10 +28,9 @@ public class ExportTests
     {
       foreach (var open in Application.OpenForms.Cast<Form>().ToList())
       {
-        var text = open.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
-        if (text != null || open is ThreadExceptionDialog)
-          message = (string)text?.GetValue(open) ?? open.GetType().Name;
-        if (text != null || open is ThreadExceptionDialog || DateTime.Now > deadline)
+        var text = open.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance)?.GetValue(open) ?? (open as ThreadExceptionDialog)?.GetType().Name;
+        message = (string)text ?? message;
+        if (text != null || DateTime.Now > deadline)
           open.Close();
       }
     };
@@ -38,14 +43,12 @@ public class ExportTests
   [Fact]
   public void ExportSendsQualifyingCardsAsGuestsAndDeletesThem()
   {
-    var service = Program.Setup();
-    var guests = service.Organizations["org1"];
+    var guests = Program.Setup().Organizations["org1"];
     guests["1002"] = new IikoNetImportGuestInfo { MagnetCardTrack = "1002" };
     Assert.Equal("Sent: 2, imported: 1, already there: 1, errors: 0.", Export());
     Assert.Equal(2, guests.Count);
     var anna = guests["1001"];
-    Assert.Equal(new object[] { "1001", 0.1m, "Anna" }, new object[] { anna.MagnetCardTrack, anna.MinDiscountRatio, anna.NickName });
-    Assert.Equal("Zero", Assert.Single(EntityManager.INSTANCE.Entities.OfType<DiscountCard>()).NameLocal);
+    Assert.Equal("1001 0.1 Anna", $"{anna.MagnetCardTrack} {anna.MinDiscountRatio} {anna.NickName}");
+    Assert.Equal("Zero", Assert.Single(Entities.OfType<DiscountCard>()).NameLocal);
   }
-
 }
