@@ -51,4 +51,37 @@ public class ExportTests
     Assert.Equal("1001 0.1 Anna", $"{anna.MagnetCardTrack} {anna.MinDiscountRatio} {anna.NickName}");
     Assert.Equal("Zero", Assert.Single(Entities.OfType<DiscountCard>()).NameLocal);
   }
+
+  [Fact]
+  public void CardFailingAnyRuleIsNeitherSentNorDeleted()
+  {
+    var service = Program.Setup();
+    Entities.RemoveAll(entity => entity is DiscountCard);
+    foreach (var fail in new Action<DiscountCard>[] { card => card.Percent = null, card => card.Percent = 0, card => card.PriceCategory = "VIP", card => card.Type.IsCategorisedDiscount = true,
+      card => card.Type.IsDiscount = false, card => card.Type.Activated = false, card => card.Type.Sections = new List<string>(), card => card.Type.ApplyOnlyInPeriod = true })
+    {
+      var failing = new DiscountCard { Percent = 5, Type = new DiscountType { IsDiscount = true, Activated = true } };
+      fail(failing);
+      Entities.Add(failing);
+    }
+    Assert.Equal("No cards to export were found.", Export());
+    Assert.Empty(service.Organizations["org1"]);
+    Assert.Equal(8, CardsLeft);
+  }
+
+  [Fact]
+  public void FailuresShowTheirMessageAndLeaveTheCards()
+  {
+    Program.Setup().Organizations.Clear();
+    Assert.Equal("Export failed: Unknown organization org1", Export());
+    Assert.Equal(3, CardsLeft);
+    Program.Setup();
+    ServiceCaller.Hosts.Clear();
+    Assert.Equal("No connection to the loyalty service.", Export());
+    Assert.Equal(3, CardsLeft);
+    Program.Setup();
+    Entities.RemoveAll(entity => entity is IikoNetSettings);
+    Assert.Equal("ThreadExceptionDialog", Export());
+    Assert.Equal(3, CardsLeft);
+  }
 }
