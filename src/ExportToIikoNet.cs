@@ -99,12 +99,12 @@ namespace Resto.Export
 
         Log.InfoFormat("Import result: count={0}, imported={1}, exists={2}, errors={3}", importedCards.Count, result.Imported, result.Exists, result.Errors);
 
-        // Cards are deleted locally once the service call returns, whatever the Errors or Exists
-        // counts say; an exception from the call skips this line, so the cards stay.
-        ServiceClientFactory.UsersService.DeleteDiscountCards(cards.ToList()).CallSync();
+        // Cards are deleted locally only when no card failed to import; else, as on an exception, they stay.
+        if (result.Errors == 0)
+          ServiceClientFactory.UsersService.DeleteDiscountCards(cards.ToList()).CallSync();
 
         // Once the user cancels the long-task dialog the form may already be closing, so no
-        // message is shown; the import and deletion have still run.
+        // message is shown; the import and any deletion have still run.
         if (e.Cancel)
           return;
 

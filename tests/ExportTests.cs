@@ -83,5 +83,9 @@ public class ExportTests
     Entities.RemoveAll(entity => entity is IikoNetSettings);
     Assert.Equal("ThreadExceptionDialog", Export());
     Assert.Equal(3, CardsLeft);
+    Program.Setup();
+    Entities.OfType<DiscountCard>().First().Track = "";
+    Assert.Equal("Sent: 2, imported: 1, already there: 0, errors: 1.", Export());
+    Assert.Equal(3, CardsLeft);
   }
 }
