@@ -121,8 +121,7 @@ namespace Resto.Export
 
         // Service faults show the fault message; connection and timeout failures show a generic
         // connection error; anything else opens the full exception form.
-        var fe = exception as FaultException<IikoNetServiceFault>;
-        if (fe != null)
+        if (exception is FaultException<IikoNetServiceFault>)
         {
           Invoke(new MethodInvoker(() => GuiUtil.ShowErrorMessage(this, string.Format(Properties.Resources.ExportToIikoNetExportFailed, exception.Message))));
         }
